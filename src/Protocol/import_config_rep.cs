@@ -1,0 +1,18 @@
+/*
+ * Plain record of a server address, port, file path and zip string.
+ */
+namespace 边缘网关lite版配置工具.Protocol
+{
+	public class import_config_rep
+	{
+		public string server_ip { get; set; }
+
+		public int server_port { get; set; }
+
+		public string file_path { get; set; }
+
+        public string zip { get; set; }
+
+
+    }
+}
