@@ -309,6 +309,28 @@ namespace 边缘网关lite版配置工具
         private void tbx_NTPServerName_TextChanged(object sender, TextChangedEventArgs e)
         {
             ContentPresenter presenter = controlFinder.findParent<ContentPresenter>(sender as DependencyObject);
+            TextBox tbx = sender as TextBox;
+            // Only a box opened by the edit button writes back; a read-only one is being filled
+            // by its binding.
+            if (presenter == null || tbx.IsReadOnly)
+                return;
+            int index = lv_NTP.ItemContainerGenerator.IndexFromContainer(controlFinder.findParent<ListViewItem>(tbx));
+            if (index < 0 || VMset.devTime.ntp_server[index] == tbx.Text)
+                return;
+            int caret = tbx.CaretIndex;
+            VMset.devTime.ntp_server[index] = tbx.Text;
+            // Replacing the entry rebuilds its row, so the new row's box is opened again with the
+            // caret where it was, and typing goes on.
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                DependencyObject row = lv_NTP.ItemContainerGenerator.ContainerFromIndex(index);
+                TextBox newTbx = row == null ? null : controlFinder.FindChild<TextBox>(row, "tbx_NTPServerName");
+                if (newTbx == null)
+                    return;
+                newTbx.IsReadOnly = false;
+                newTbx.Focus();
+                newTbx.CaretIndex = caret;
+            }), System.Windows.Threading.DispatcherPriority.Loaded);
         }
 
         private void TabItem_PreviewMouseDown(object sender, MouseButtonEventArgs e)

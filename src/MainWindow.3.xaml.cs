@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using 边缘网关lite版配置工具.FUNC;
-using 边缘网关lite版配置工具.GatewayToolAPI;
 using 边缘网关lite版配置工具.Protocol;
 using 边缘网关lite版配置工具.VM;
 using static System.Threading.Thread;
@@ -14,14 +13,10 @@ using static 边缘网关lite版配置工具.FUNC.controlFinder;
 using System.Windows.Threading;
 using System.IO.Ports;
 using System.Threading;
-using static 边缘网关lite版配置工具.GatewayToolAPI.BaseAPI;
-using static 边缘网关lite版配置工具.GatewayToolAPI.Config;
 using System.Collections.ObjectModel;
-using 边缘网关lite版配置工具.VM.ReflectHelper;
 using Binding = System.Windows.Data.Binding;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Media3D;
-using static 边缘网关lite版配置工具.GatewayToolAPI.Protocol;
 
 namespace 边缘网关lite版配置工具
 {
@@ -78,7 +73,7 @@ namespace 边缘网关lite版配置工具
                 }
                 if (VMset.devPortMap.portmap.Select(a => a.inner_ip + ":" + a.inner_port).GroupBy(b => b).Any(c => c.Count() > 1))
                 {
-                    MessageBox.Show(InnerStrings.InnerStringPortMapIPAddressError);
+                    MessageBox.Show(InnerStrings.InnerStringPortMapInnerIPRepeatNote);
                     return;
                 }
             }

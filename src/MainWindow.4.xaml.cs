@@ -199,9 +199,9 @@ namespace 边缘网关lite版配置工具
             // error is shown.
             foreach (TextBox tbx in controlFinder.findChileList<TextBox>(lv_cnc, ""))
             {
-                if (Validation.GetErrors(tbx).Count > 0)
+                if (System.Windows.Controls.Validation.GetErrors(tbx).Count > 0)
                 {
-                    MessageBox.Show(Validation.GetErrors(tbx)[0].ErrorContent.ToString());
+                    MessageBox.Show(System.Windows.Controls.Validation.GetErrors(tbx)[0].ErrorContent.ToString());
                     return;
                 }
             }
@@ -312,9 +312,9 @@ namespace 边缘网关lite版配置工具
             if (VMget.scan == null || VMget.scan.localUDP == null) return;
             foreach (TextBox tbx in controlFinder.findChileList<TextBox>(gd_setIotHubParas, ""))
             {
-                if (Validation.GetErrors(tbx).Count > 0)
+                if (System.Windows.Controls.Validation.GetErrors(tbx).Count > 0)
                 {
-                    MessageBox.Show(Validation.GetErrors(tbx)[0].ErrorContent.ToString());
+                    MessageBox.Show(System.Windows.Controls.Validation.GetErrors(tbx)[0].ErrorContent.ToString());
                     return;
                 }
             }
@@ -405,8 +405,8 @@ namespace 边缘网关lite版配置工具
         private void FtpAgentLog_ReceiveMes(string str, string state = "")
         {
             vmMain.log += str + " " + state + "\r\n";
-            // The state text must match what the receiver reports when a file is complete.
-            if (state == "发送完成")
+            // The device uploads the log, so the receiver reports "上传完成" when the file is complete.
+            if (state == "上传完成")
             {
                 ShowInfo(InnerStrings.InnerStringAngentLogAcceptComplete, false);
             }

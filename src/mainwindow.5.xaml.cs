@@ -12,12 +12,10 @@ using 边缘网关lite版配置工具.FUNC;
 using 边缘网关lite版配置工具.VM;
 using System.Runtime.CompilerServices;
 using 边缘网关lite版配置工具.Protocol.Model5G;
-using 边缘网关lite版配置工具.Protocol.Old4G;
 using Microsoft.Win32;
 using Path = System.IO.Path;
 using SoftUpdata;
 using Newtonsoft.Json;
-using 边缘网关lite版配置工具.Protocol.YuanLing;
 
 namespace 边缘网关lite版配置工具
 {
@@ -276,7 +274,7 @@ namespace 边缘网关lite版配置工具
             if (VMget.scan == null || VMget.scan.localUDP == null)
                 return;
             await sendGetCMD<Protocol.get_mqtt_req>(true);
-            await sendGetCMD<Protocol.get_lora_rep>(true);
+            await sendGetCMD<Protocol.get_lora_req>(true);
             // 复制mqtt
             VMset.devMQTT.mqtt_enable = VMget.devMQTT.mqtt_enable;
             VMset.devMQTT.server_ip = VMget.devMQTT.server_ip;

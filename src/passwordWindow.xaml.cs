@@ -81,6 +81,15 @@ namespace 边缘网关lite版配置工具
         }
 
         /// <summary>
+        /// What is typed into the password box goes to the view model, and so into tbx_password,
+        /// which confirm reads.
+        /// </summary>
+        private void pass_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            vm.password = pass.Password;
+        }
+
+        /// <summary>
         /// Any edit hides the empty-password notice until the next failed confirm.
         /// </summary>
         private void tbx_password_TextChanged(object sender, TextChangedEventArgs e)

@@ -118,9 +118,9 @@ namespace 边缘网关lite版配置工具.Protocol
 			{
 				_collect_interval = value;
                 if (collect_interval < 10000)
-                    intervalWithUnit = collect_interval + Protocol.InnerStrings.DevStateRunTimeMilliSecond;
+                    intervalWithUnit = collect_interval + InnerStrings.DevStateRunTimeMilliSecond;
                 else
-                    intervalWithUnit = (collect_interval/1000) + Protocol.InnerStrings.DevStateRunTimeSecond;
+                    intervalWithUnit = (collect_interval/1000) + InnerStrings.DevStateRunTimeSecond;
 				NotifyPropertyChanged("collect_interval");
 			}
 		}

@@ -12,6 +12,8 @@ namespace 边缘网关lite版配置工具.Protocol
         M2143,
         AGIN202,
         AGIN201L,
+        Model4G,
+        Model5G,
     }
 
     /// <summary>
