@@ -75,8 +75,10 @@ namespace 边缘网关lite版配置工具.Protocol
         /// A projection of addrItem. Reading builds a fresh List&lt;int&gt; of each item's addr in
         /// collection order, or returns null when addrItem is null. Writing null is ignored. Any
         /// other value clears addrItem and refills it with one AddressItem per value, keeping
-        /// duplicates, so setting [3, 7] leaves two items and reading gives [3, 7] back.
+        /// duplicates, so setting [3, 7] leaves two items and reading gives [3, 7] back. JSON
+        /// reading replaces the list, since filling the fresh copy the getter returns would be lost.
         /// </summary>
+        [Newtonsoft.Json.JsonProperty(ObjectCreationHandling = Newtonsoft.Json.ObjectCreationHandling.Replace)]
         public List<int> subset
         {
             get
