@@ -45,7 +45,7 @@ namespace 边缘网关lite版配置工具.Protocol
             }
         }
         /// <summary>
-        /// The setter raises signal and signalLever, both derived from csq, but not csq itself.
+        /// The setter raises csq and signal and signalLever, both derived from csq.
         /// </summary>
         public int csq {
             get {
@@ -53,6 +53,7 @@ namespace 边缘网关lite版配置工具.Protocol
             }
             set {
                 _csq = value;
+                NotifyPropertyChanged("csq");
                 NotifyPropertyChanged("signal");
                 NotifyPropertyChanged("signalLever");
             }

@@ -134,7 +134,8 @@ namespace 边缘网关lite版配置工具.Protocol
             set
             {
                 _csq = value;
-                // csq feeds only wifiRssi, so that is the name announced.
+                // csq is shown itself and feeds wifiRssi, so both names are announced.
+                NotifyPropertyChanged("csq");
                 NotifyPropertyChanged("wifiRssi");
             }
         }
