@@ -45,7 +45,7 @@ namespace 边缘网关lite版配置工具.Protocol
             }
         }
         /// <summary>
-        /// The setter raises csq and signal and signalLever, both derived from csq.
+        /// The setter raises csq and the two values derived from it, signal and signalLever.
         /// </summary>
         public int csq {
             get {
