@@ -156,10 +156,10 @@ namespace GatewayDevice
                         {
                             clockOffset = DateTime.Parse(localTime, CultureInfo.InvariantCulture) - DateTime.Now;
                         }
-                        foreach (string key in new[] { "time_zone", "ntp_enable", "ntp_server" })
+                        foreach (string field in new[] { "time_zone", "ntp_enable", "ntp_server" })
                         {
-                            if (data[key] != null)
-                                state["dev_time"][key] = data[key];
+                            if (data[field] != null)
+                                state["dev_time"][field] = data[field];
                         }
                         return Answer(rep, 0, null);
                     case "set_sys_pwd_req":
@@ -203,13 +203,13 @@ namespace GatewayDevice
                         after = () => Upload(data, (string)data["file_name"], CommandLogText());
                         return Answer(rep, 0, null);
                 }
-                if (name.StartsWith("get_") && name.EndsWith("_req") && state[name.Substring(4, name.Length - 8)] != null)
+                string key = name.Length > 8 ? name.Substring(4, name.Length - 8) : "";
+                if (name.StartsWith("get_") && name.EndsWith("_req") && state[key] != null)
                 {
-                    return Answer(rep, 0, state[name.Substring(4, name.Length - 8)]);
+                    return Answer(rep, 0, state[key]);
                 }
                 if (name.StartsWith("set_") && name.EndsWith("_req") && data != null)
                 {
-                    string key = name.Substring(4, name.Length - 8);
                     state[key] = Merge(state[key], data);
                     return Answer(rep, 0, null);
                 }
