@@ -156,17 +156,13 @@ namespace GatewayDevice
                         {
                             clockOffset = DateTime.Parse(localTime, CultureInfo.InvariantCulture) - DateTime.Now;
                         }
-                        foreach (string field in new[] { "time_zone", "ntp_enable", "ntp_server" })
-                        {
-                            if (data[field] != null)
-                                state["dev_time"][field] = data[field];
-                        }
+                        state["dev_time"] = Merge(state["dev_time"], data);
                         return Answer(rep, 0, null);
                     case "set_sys_pwd_req":
                         state["password"] = data["new_password"];
                         return Answer(rep, 0, null);
                     case "set_sys_info_req":
-                        state["sys_info"]["host_name"] = data["host_name"];
+                        state["sys_info"] = Merge(state["sys_info"], data);
                         return Answer(rep, 0, null);
                     case "reboot_dev_req":
                     case "who_am_i_req":
