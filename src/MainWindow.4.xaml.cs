@@ -666,10 +666,11 @@ namespace 边缘网关lite版配置工具
                                 // "ckb" for "dev", so a checkbox must be named after the property
                                 // it controls.
                                 var paraName = item.Name.Replace("ckb", "dev");
-                                // Takes the first line that starts with the property name; checked
-                                // items with no such line are collected and reported instead of
-                                // applied.
-                                string s = ss.FirstOrDefault(a => a.IndexOf(paraName) == 0);
+                                // Takes the first line that starts with the property name followed
+                                // directly by its JSON, so "devModbus" does not take a
+                                // "devModbusRemote" line; checked items with no such line are
+                                // collected and reported instead of applied.
+                                string s = ss.FirstOrDefault(a => a.IndexOf(paraName + "{") == 0 || a.IndexOf(paraName + "[") == 0);
                                 if (s == null)
                                 {
                                     notFinded.Add(item.Content.ToString());

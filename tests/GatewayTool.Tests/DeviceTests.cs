@@ -100,12 +100,22 @@ namespace GatewayTool.Tests
 
             Assert.True(await fx.Udp.packageSetCMD(dev, req, 5));
 
-            DeviceFixture.WaitFor(() => states.Count(a => a == "发送完成") == 3);
-            foreach (string file in Directory.GetFiles(dir))
-            {
-                Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(fx.DeviceFiles, Path.GetFileName(file))));
-            }
+            // "发送完成" comes around the 226 reply, before the device has its copy on disk, so
+            // the wait is for the copies themselves.
+            DeviceFixture.WaitFor(() => Directory.GetFiles(dir).All(file => SameBytes(file, Path.Combine(fx.DeviceFiles, Path.GetFileName(file)))));
             Assert.Contains("设备接入", states);
+        }
+
+        private static bool SameBytes(string served, string copy)
+        {
+            try
+            {
+                return File.ReadAllBytes(served).SequenceEqual(File.ReadAllBytes(copy));
+            }
+            catch (IOException)
+            {
+                return false;
+            }
         }
 
         [Fact]
