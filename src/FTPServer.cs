@@ -32,6 +32,10 @@ namespace 边缘网关lite版配置工具
         Random random = new Random();
         public string updateFileName = "config.zip";
         public string updateFileDir { get; set; }
+        /// <summary>
+        /// 只有这个地址的设备能登录：当前选中设备的 IP，未选设备时谁都不能登录
+        /// </summary>
+        public string deviceIP { get; set; }
 
         public event ReceiveClientMes ReceiveMes;
         public delegate void ReceiveClientMes(string str, string state = "");
@@ -146,10 +150,12 @@ namespace 边缘网关lite版配置工具
                 }
                 catch (Exception)
                 {
+                    user.commandSession.tcpClient.Close();
                     return;
                 }
                 if (str == null)
                 {
+                    user.commandSession.tcpClient.Close();
                     return;
                 }
                 //解析客户端发过来的命令.
@@ -260,7 +266,7 @@ namespace 边缘网关lite版配置工具
                     {
                         this.ReceiveMes(ee.Message);
                     }
-
+                    RepleyCommandToUser(user, "550 " + ee.Message);
                 }
             }
         }
@@ -310,10 +316,15 @@ namespace 边缘网关lite版配置工具
         {
             string msg = string.Empty;
 
-            if (command == "PASS")
+            if (command == "PASS" && ((IPEndPoint)user.commandSession.tcpClient.Client.RemoteEndPoint).Address.ToString() == deviceIP)
             {
                 msg = "230 User logged in success";
                 user.loginOK = 2;
+            }
+            else if (command == "PASS")
+            {
+                msg = "530 Not logged in.";
+                user.loginOK = 0;
             }
             else
             {
@@ -330,10 +341,10 @@ namespace 边缘网关lite版配置工具
             string msg = string.Empty;
             try
             {
-                string tempDir = user.workDir + user.currentDir.TrimEnd('/') + temp;
+                string tempDir = user.workDir + user.currentDir.TrimEnd('/') + "/" + temp.Trim('/');
                 if (IsUnderWorkDir(user, tempDir) && Directory.Exists(tempDir))
                 {
-                    user.currentDir = user.currentDir.TrimEnd('/') + temp;
+                    user.currentDir = user.currentDir.TrimEnd('/') + "/" + temp.Trim('/') + "/";
                     msg = "250 Directory changed to '" + user.currentDir + "' successfully";
                 }
                 else
@@ -372,6 +383,11 @@ namespace 边缘网关lite版配置工具
             System.Globalization.DateTimeFormatInfo format = (new System.Globalization.CultureInfo("en-US", true)).DateTimeFormat;
             string[] dirs = Directory.GetDirectories(user.workDir + user.currentDir);
 
+            // 选项（如 -l、-a）不是目录名
+            if (parameter.StartsWith("-"))
+            {
+                parameter = string.Empty;
+            }
             if (!string.IsNullOrEmpty(parameter))
             {
                 if (IsUnderWorkDir(user, user.workDir + user.currentDir + parameter) && Directory.Exists((user.workDir + user.currentDir + parameter)))
@@ -439,21 +455,18 @@ namespace 边缘网关lite版配置工具
                     }
                     RepleyCommandToUser(user, msg);
                     string[] filePathes = Directory.GetFiles(user.workDir + user.currentDir);
+                    string result = string.Empty;
                     for (int i = 0; i < filePathes.Length; i++)
                     {
-                        InitDataSession(user);
-                        FileStream fs = new FileStream(filePathes[i], FileMode.Open, FileAccess.Read);
-                        SendFileByUserSession(user, fs);
-                        if (ReceiveMes != null)
-                        {
-                            ReceiveMes(filename, "发送完成");
-                        }
+                        result += Path.GetFileName(filePathes[i]) + Environment.NewLine;
                     }
+                    InitDataSession(user);
+                    SendByUserSession(user, result);
                     RepleyCommandToUser(user, "226 Transfer complete");
                 }
-                catch (Exception)
+                catch (Exception ee)
                 {
-
+                    RepleyCommandToUser(user, "451 " + ee.Message);
                 }
             }
             else
@@ -475,7 +488,15 @@ namespace 边缘网关lite版配置工具
                     msg = "150 Opening ASCII mode data connection for download";
                 }
                 RepleyCommandToUser(user, msg);
-                InitDataSession(user);
+                try
+                {
+                    InitDataSession(user);
+                }
+                catch
+                {
+                    fs.Close();
+                    throw;
+                }
                 SendFileByUserSession(user, fs);
                 RepleyCommandToUser(user, "226 Transfer complete");
                 if (ReceiveMes != null)
@@ -512,7 +533,15 @@ namespace 边缘网关lite版配置工具
             }
             RepleyCommandToUser(user, msg);
 
-            InitDataSession(user);
+            try
+            {
+                InitDataSession(user);
+            }
+            catch
+            {
+                fs.Close();
+                throw;
+            }
             SendFileByUserSession(user, fs);
 
             RepleyCommandToUser(user, "226 Transfer complete");
@@ -536,7 +565,15 @@ namespace 边缘网关lite版配置工具
                 msg = "150 Opeing ASCII mode data connection for upload";
             }
             RepleyCommandToUser(user, msg);
-            InitDataSession(user);
+            try
+            {
+                InitDataSession(user);
+            }
+            catch
+            {
+                fs.Close();
+                throw;
+            }
             ReadFileByUserSession(user, fs);
             RepleyCommandToUser(user, "226 Transfer complete");
             if (ReceiveMes != null)
@@ -596,7 +633,12 @@ namespace 边缘网关lite版配置工具
         private void CommandPASV(User user)
         {
             string msg = string.Empty;
-            IPAddress LocalIP = Dns.GetHostEntry("").AddressList[1];
+            // 客户端连来的本机地址
+            IPAddress LocalIP = ((IPEndPoint)user.commandSession.tcpClient.Client.LocalEndPoint).Address;
+            if (user.dataListener != null)
+            {
+                user.dataListener.Stop();
+            }
             Random rdp = new Random();
             int firstDigit, secondDigit, portData;
             for (; ; )
@@ -607,6 +649,7 @@ namespace 边缘网关lite版配置工具
                 try
                 {
                     user.dataListener = new TcpListener(LocalIP, portData);
+                    user.dataListener.Start();
                 }
                 catch
                 {
@@ -616,7 +659,6 @@ namespace 边缘网关lite版配置工具
                 string tempMsg = LocalIP.ToString().Replace('.', ',');
                 msg = "227 Entering Passive Mode(" + tempMsg + "," + firstDigit.ToString() + "," + secondDigit.ToString() + ")";
                 RepleyCommandToUser(user, msg);
-                user.dataListener.Start();
                 break;
             }
         }
@@ -642,12 +684,12 @@ namespace 边缘网关lite版配置工具
             if (param == "I")
             {
                 user.isBinary = true;
-                msg = "220 Type set to I(Binary)";
+                msg = "200 Type set to I(Binary)";
             }
             else
             {
                 user.isBinary = false;
-                msg = "330 Type set to A(ASCII)";
+                msg = "200 Type set to A(ASCII)";
             }
             RepleyCommandToUser(user, msg);
         }
@@ -790,9 +832,11 @@ namespace 边缘网关lite版配置工具
                 else
                 {
                     StreamWriter sw = new StreamWriter(fs);
-                    while (user.dataSession.streamReader.Peek() > -1)
+                    // 读到连接关闭为止：Peek 在网络流上数据暂未到达时也返回 -1
+                    string line;
+                    while ((line = user.dataSession.streamReader.ReadLine()) != null)
                     {
-                        sw.Write(user.dataSession.streamReader.ReadLine());
+                        sw.WriteLine(line);
                         sw.Flush();
                     }
                 }

@@ -182,6 +182,8 @@ namespace 边缘网关lite版配置工具
 
         private async void btn_restart_Click(object sender, RoutedEventArgs e)
         {
+            if (VMget.scan == null || VMget.scan.localUDP == null)
+                return;
             gd_Loading.Visibility = System.Windows.Visibility.Visible;
 
             // The reboot request runs off the UI thread. The loading overlay is hidden after it
@@ -367,7 +369,8 @@ namespace 边缘网关lite版配置工具
         {
             if (VMget.scan == null || VMget.scan.localUDP == null)
                 return;
-            VMset.devEthernet[0].gateway = VMset.devEthernet[0].ipv4;
+            if (string.IsNullOrEmpty(VMset.devEthernet[0].gateway))
+                VMset.devEthernet[0].gateway = VMset.devEthernet[0].ipv4;
             // When eth1 has net_type 2, it takes eth0's address, mask, gateway, DNS and DHCP
             // server setting. So only eth0 is validated, and both entries are sent as one array.
             if (VMset.devEthernet[1].net_type == 2)

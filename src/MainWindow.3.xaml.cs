@@ -376,7 +376,7 @@ namespace 边缘网关lite版配置工具
 
             if (sc == null)
             {
-                var scrollViewer = findParent<ScrollViewer>(btn);
+                sc = findParent<ScrollViewer>(btn);
             }
             if (sc != null)
             {
@@ -501,7 +501,9 @@ namespace 边缘网关lite版配置工具
 
 
 
-            // A fresh timer is made on every press, and mouse up stops the one held in the field.
+            // A fresh timer is made on every press, and mouse up stops the one held in the field;
+            // one still running from a press released elsewhere is stopped first.
+            _pressDispatcherTimer?.Stop();
             _pressDispatcherTimer = new DispatcherTimer();
             _pressDispatcherTimer.Tick += OnDispatcherTimeOut;
             _pressDispatcherTimer.Interval = new System.TimeSpan(0, 0, 0, 0, 100);

@@ -236,7 +236,7 @@ namespace 边缘网关lite版配置工具
                     if (!string.IsNullOrEmpty(item.cnc_ip))
                     {
                         // Blank CNC addresses from the device are not copied.
-                        VMset.devCNC.cnc.Add(item);
+                        VMset.devCNC.cnc.Add(new CncItem { cnc_ip = item.cnc_ip, cnc_port = item.cnc_port });
                     }
                 }
             }
@@ -728,9 +728,9 @@ namespace 边缘网关lite版配置工具
                             ShowInfo(InnerStrings.InnerStringConfigurationImprtComplete, false);
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
 
                     //启动绑定参数

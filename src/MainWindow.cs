@@ -166,6 +166,11 @@ namespace 边缘网关lite版配置工具
                 tbc_guide.SelectedIndex = 0;//指向向导4G配置页
                 rb_Guide4G.IsChecked = true;//指向向导-选4G
                 VMget.scan = lv_device.SelectedItem as scan_dev_rep;//调整临时变量
+                // Only the chosen device may log in to the file servers.
+                ftp.deviceIP = VMget.scan.deviceIP;
+                ftpCertificate.deviceIP = VMget.scan.deviceIP;
+                ftpConfig.deviceIP = VMget.scan.deviceIP;
+                ftpAgentLog.deviceIP = VMget.scan.deviceIP;
                 gd_itemDeviceState.DataContext = VMget.scan;//调整整个状态栏的数据源
                 this.sp_currentVer.DataContext = VMget.scan;
                 this.sp_currentDev.DataContext = VMget.scan;
@@ -514,6 +519,10 @@ namespace 边缘网关lite版配置工具
                             if (answer.code == 3)
                             {
                                 //密码错误
+                                // One dialog at a time: a reply rejected while it is open opens no other.
+                                if (passwordAsking)
+                                    return;
+                                passwordAsking = true;
                                 Task.Run(() =>
                                 {
                                     Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -523,6 +532,7 @@ namespace 边缘网关lite版配置工具
                                         pass.info = InnerStrings.ChangePasswordNoteWrong;
                                         pass.Owner = this;
                                         pass.ShowDialog();
+                                        passwordAsking = false;
                                         if (pass.confirm == true)
                                         {
                                             VMget.scan.password = pass.tbx_password.Text;

@@ -44,6 +44,7 @@ namespace 边缘网关lite版配置工具
 
         int stateTimeSpan = 0;
         bool stateRespSuc = false;
+        bool passwordAsking = false;//密码框已打开
 
         string[] list5G = { "EDGE-A705", "EDGE-A405", "EDGE-A412", "EDGE-A55G" };
         string[] listIoTHub = { "EDGE-A54G-000810L", "EDGE-A54G-000811L" };
@@ -286,10 +287,9 @@ namespace 边缘网关lite版配置工具
 
                 foreach (FieldInfo propertyInfo in propertyInfos)
                 {
-                    // FindResource throws when a key is missing from the pack. The catch sits
-                    // outside the loop, so the first missing key stops the loop and every later
-                    // field keeps its current text.
-                    string str = (string)this.FindResource(propertyInfo.Name);
+                    // TryFindResource gives null for a key missing from the pack, so that field
+                    // keeps its current text and the loop goes on to the next.
+                    string str = this.TryFindResource(propertyInfo.Name) as string;
                     if (str != null)
                     {
                         // SetValue with a null target only works because InnerStrings fields are

@@ -148,7 +148,8 @@ namespace 边缘网关lite版配置工具
 
         /// <summary>
         /// Waits at most 100 × 100 ms = 10 s for another command to clear the flag. True means it
-        /// is still busy, and the caller gives up.
+        /// is still busy, and the caller gives up. False means the flag is now set for the caller:
+        /// the check and the set are one step, so two commands never both pass.
         /// </summary>
         private Task<bool> waitSending()
         {
@@ -156,11 +157,17 @@ namespace 边缘网关lite版配置工具
              {
                  for (int i = 0; i < 100; i++)
                  {
-                     if (sending == false)
-                         break;
+                     lock (this)
+                     {
+                         if (sending == false)
+                         {
+                             sending = true;
+                             return false;
+                         }
+                     }
                      Thread.Sleep(100);
                  }
-                 return sending;
+                 return true;
              });
             return task;
         }
@@ -213,16 +220,21 @@ namespace 边缘网关lite版配置工具
 
             // delay is in seconds, polled every 100 ms: the default 5 gives 50 polls. The loop
             // stops early when the reply protocol, minus "_rep", equals the type name minus "_req"
-            // ("abc_rep" matches abc_req).
+            // ("abc_rep" matches abc_req; import_config_rep, a request named like a reply, matches
+            // its own name).
+            bool suc = false;
             for (int i = 0; i < delay * 10; i++)
             {
-                if (receive && answer != null && answer.protocol != null && answer.protocol.Replace("_rep", "") == typeof(T).Name.Replace("_req", ""))
+                if (receive && answer != null && answer.protocol != null && answer.protocol.Replace("_rep", "") == typeof(T).Name.Replace("_req", "").Replace("_rep", ""))
+                {
+                    // Only the command's own reply counts, and only with code 0.
+                    suc = answer.code == 0;
                     break;
+                }
                 Thread.Sleep(100);
             }
             sending = false;
-            // The result is receive, so any reply that arrived within the window counts.
-            return receive;
+            return suc;
         }
 
         public async Task<bool> packageSetCMD<T>(scan_dev_rep dev, T[] obj, int delay = 5) where T : class
@@ -238,14 +250,18 @@ namespace 边缘网关lite版配置工具
                 return false;
             }
 
+            bool suc = false;
             for (int i = 0; i < delay * 10; i++)
             {
-                if (receive && answer != null && answer.protocol != null && answer.protocol.Replace("_rep", "") == typeof(T).Name.Replace("_req", ""))
+                if (receive && answer != null && answer.protocol != null && answer.protocol.Replace("_rep", "") == typeof(T).Name.Replace("_req", "").Replace("_rep", ""))
+                {
+                    suc = answer.code == 0;
                     break;
+                }
                 Thread.Sleep(100);
             }
             sending = false;
-            return receive;
+            return suc;
         }
 
         public async Task<bool> packageGetCMD<T>(scan_dev_rep dev, int delay = 5) where T : class
@@ -261,6 +277,7 @@ namespace 边缘网关lite版配置工具
                 return false;
             }
 
+            bool suc = false;
             for (int i = 0; i < delay * 10; i++)
             {
                 if (receive && answer != null && answer.protocol != null && answer.protocol.Replace("_rep", "") == typeof(T).Name.Replace("_req", ""))
@@ -271,13 +288,15 @@ namespace 边缘网关lite版配置工具
                         sending = false;
                         return false;
                     }
+                    suc = true;
                     break;
                 }
 
                 Thread.Sleep(100);
             }
             sending = false;
-            return receive;
+            // Only the command's own reply counts; another one in the window leaves suc false.
+            return suc;
         }
 
         public bool sendMessage(EndPoint endPoint, string buf)

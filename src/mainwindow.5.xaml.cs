@@ -104,7 +104,8 @@ namespace 边缘网关lite版配置工具
             }
             await sendSetCMD<Protocol.set_wifi_net_req>(VMset.devWifi);
 
-            VMset.devEthernet[0].gateway = VMset.devEthernet[0].ipv4;
+            if (string.IsNullOrEmpty(VMset.devEthernet[0].gateway))
+                VMset.devEthernet[0].gateway = VMset.devEthernet[0].ipv4;
             // 本地接口开启中继
             if (VMset.devEthernet[1].net_type == 2)
             {

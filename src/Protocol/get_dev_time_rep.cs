@@ -103,7 +103,7 @@ namespace 边缘网关lite版配置工具.Protocol
 
         /// <summary>
         /// Joins the list with single spaces, or returns empty when the list is null. Writing
-        /// splits on each space, so "a b" gives two servers.
+        /// splits on spaces and skips empty entries, so "a  b" gives two servers and "" none.
         /// </summary>
         public string NTPServer
         {
@@ -115,7 +115,7 @@ namespace 边缘网关lite版配置工具.Protocol
             }
             set
             {
-                _ntp_server = value.Split(new string[] { " " }, StringSplitOptions.None).ToList();
+                _ntp_server = value.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries).ToList();
             }
         }
     }

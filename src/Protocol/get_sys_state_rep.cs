@@ -71,7 +71,8 @@ namespace 边缘网关lite版配置工具.Protocol
                     _cpu_utilization = v;
                 }
                 
-                // Announces cpuLoad, which is derived from this value.
+                // Announces itself and cpuLoad, which is derived from this value.
+                NotifyPropertyChanged("cpu_utilization");
                 NotifyPropertyChanged("cpuLoad");
             }
         }

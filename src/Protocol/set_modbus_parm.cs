@@ -119,6 +119,7 @@ namespace 边缘网关lite版配置工具.Protocol
                 if(unit == null || unit == timeUnit[0])
                 {
                     _intervalWithUnit = _collect_interval;
+                    NotifyPropertyChanged("intervalWithUnit");
                 }
                 NotifyPropertyChanged("collect_interval");
             }

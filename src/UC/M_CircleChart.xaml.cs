@@ -138,7 +138,7 @@ namespace 边缘网关lite版配置工具.UC
             // M starts at the top of the ring (PlateCornerRadius, ringWidth). The large-arc flag
             // is set above one half, and sweep flag 1 means clockwise.
             string geo = "M{0},{1} A{2},{2} {3} {4} 1 {5},{6}";//画弧线Path的格式
-            geo = string.Format(geo,
+            geo = string.Format(System.Globalization.CultureInfo.InvariantCulture, geo,
                 PlateCornerRadius, ringWidth,
                 ringRadius,
                 value * 360, value > 0.5 ? 1 : 0,

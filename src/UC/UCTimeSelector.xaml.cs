@@ -31,16 +31,16 @@ namespace 边缘网关lite版配置工具.UC
         {
 
             // Returns devTime's formatted text, which tracks edits made inside the control. The
-            // dependency property keeps the last string that was set.
+            // dependency property follows those edits too, so a two-way binding receives them.
             get { return devTime.localTimeStr; }
             set
             {
                 SetValue(dateTimeStrProperty, value);
                 // Parse follows the current culture and throws on text it cannot read.
                 var dt=DateTime.Parse(value);
-                // Year, then month, then day is the order that never throws, because the year and
-                // month setters clamp the day. Going from 2024-02-10 to 2024-03-31 with day set
-                // first would build 31 February.
+                // Year, then month, then day is the order that keeps the day, because the year and
+                // month setters clamp it to the month. Going from 2024-02-10 to 2024-03-31 with day
+                // set first would clamp 31 to February's 29.
                 devTime.year=dt.Year;
                 devTime.month =dt.Month;
                 devTime.day =dt.Day;
@@ -67,6 +67,11 @@ namespace 边缘网关lite版配置工具.UC
         {
             InitializeComponent();
             gd.DataContext = devTime;
+            devTime.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == "localTimeStr")
+                    SetValue(dateTimeStrProperty, devTime.localTimeStr);
+            };
         }
 
         /// <summary>
@@ -141,7 +146,7 @@ namespace 边缘网关lite版配置工具.UC
     }
     /// <summary>
     /// Each setter notifies for itself and for the derived selectDate and localTimeStr. Until year,
-    /// month or day is set, selectDate stays DateTime.MinValue.
+    /// month or day is set, selectDate stays DateTime.MinValue. The day is kept within the month.
     /// </summary>
     public class set_dev_time : BasePropertyChange
     {
@@ -158,10 +163,11 @@ namespace 边缘网关lite版配置工具.UC
             set
             {
                 _year = value;
-                // Clamps only selectDate. With day 31 and month changed to 4, selectDate becomes
-                // April 30, but day still returns 31.
-                _selectDate = new DateTime(_year, _month, Math.Min(_day, DateTime.DaysInMonth(_year, _month)));
+                // Clamps the day too. With day 31 and month changed to 4, day becomes 30.
+                _day = Math.Min(_day, DateTime.DaysInMonth(_year, _month));
+                _selectDate = new DateTime(_year, _month, _day);
                 NotifyPropertyChanged("year");
+                NotifyPropertyChanged("day");
                 NotifyPropertyChanged("selectDate");
                 NotifyPropertyChanged("localTimeStr");
             }
@@ -173,8 +179,10 @@ namespace 边缘网关lite版配置工具.UC
             set
             {
                 _month = value;
-                _selectDate = new DateTime(_year, _month, Math.Min(_day, DateTime.DaysInMonth(_year, _month)));
+                _day = Math.Min(_day, DateTime.DaysInMonth(_year, _month));
+                _selectDate = new DateTime(_year, _month, _day);
                 NotifyPropertyChanged("month");
+                NotifyPropertyChanged("day");
                 NotifyPropertyChanged("selectDate");
                 NotifyPropertyChanged("localTimeStr");
             }
@@ -185,8 +193,8 @@ namespace 边缘网关lite版配置工具.UC
             get { return _day; }
             set
             {
-                _day = value;
-                // No clamp here, so a day past the month's end throws ArgumentOutOfRangeException.
+                // A day past the month's end, such as 31 in February, becomes its last day.
+                _day = Math.Min(value, DateTime.DaysInMonth(_year, _month));
                 _selectDate = new DateTime(_year, _month, _day);
                 NotifyPropertyChanged("day");
                 NotifyPropertyChanged("selectDate");

@@ -3,6 +3,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -72,6 +74,33 @@ namespace GatewayTool.Tests
 
             Assert.False(await fx.Udp.packageGetCMD<get_dev_time_req>(dev, 5));
             Assert.Equal(3, fx.LastReply("get_dev_time_rep").code);
+            Assert.False(await fx.Udp.packageSetCMD(dev, new set_sys_info_req { host_name = "x" }, 5));
+            Assert.False(await fx.Udp.packageSetCMD(dev, new[] { new set_serial_req("rs232") }, 5));
+            Assert.Equal(3, fx.LastReply("set_serial_rep").code);
+        }
+
+        [Fact]
+        public async Task AnotherCommandsReplyDoesNotCount()
+        {
+            using (UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                // A peer that answers every command with a reply to another one.
+                _ = Task.Run(async () =>
+                {
+                    byte[] reply = Encoding.UTF8.GetBytes("{\"protocol\":\"get_dev_time_rep\",\"code\":0,\"data\":{}}");
+                    while (true)
+                    {
+                        UdpReceiveResult got = await peer.ReceiveAsync();
+                        await peer.SendAsync(reply, reply.Length, got.RemoteEndPoint);
+                    }
+                });
+                scan_dev_rep dev = new scan_dev_rep { sn = "00", endPoint = peer.Client.LocalEndPoint };
+
+                Assert.False(await fx.Udp.packageGetCMD<get_sys_state_req>(dev, 1));
+                Assert.False(await fx.Udp.packageSetCMD(dev, new set_sys_info_req { host_name = "x" }, 1));
+                Assert.False(await fx.Udp.packageSetCMD(dev, new[] { new set_serial_req("rs232") }, 1));
+                Assert.True(await fx.Udp.packageGetCMD<get_dev_time_req>(dev, 1));
+            }
         }
 
         [Fact]
@@ -96,6 +125,7 @@ namespace GatewayTool.Tests
             ConcurrentQueue<string> states = new ConcurrentQueue<string>();
             ftp.ReceiveMes += (str, state) => states.Enqueue(state);
             ftp.updateFileDir = dir;
+            ftp.deviceIP = dev.deviceIP;
             local_upgrade_req req = new local_upgrade_req { server_ip = "127.0.0.1", server_port = ftp.prot, file_path = "/", csv = "upgrade.csv" };
 
             Assert.True(await fx.Udp.packageSetCMD(dev, req, 5));
@@ -127,6 +157,7 @@ namespace GatewayTool.Tests
             ConcurrentQueue<string> states = new ConcurrentQueue<string>();
             ftp.ReceiveMes += (str, state) => states.Enqueue(state);
             ftp.updateFileDir = dir;
+            ftp.deviceIP = dev.deviceIP;
             ftp.updateFileName = "GW2026000001_V2.1.0_configuration.zip";
             export_config_req req = new export_config_req { server_ip = "127.0.0.1", server_port = ftp.prot, file_path = "/", zip = "config.zip" };
 
