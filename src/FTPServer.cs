@@ -488,15 +488,7 @@ namespace 边缘网关lite版配置工具
                     msg = "150 Opening ASCII mode data connection for download";
                 }
                 RepleyCommandToUser(user, msg);
-                try
-                {
-                    InitDataSession(user);
-                }
-                catch
-                {
-                    fs.Close();
-                    throw;
-                }
+                InitDataSession(user, fs);
                 SendFileByUserSession(user, fs);
                 RepleyCommandToUser(user, "226 Transfer complete");
                 if (ReceiveMes != null)
@@ -533,15 +525,7 @@ namespace 边缘网关lite版配置工具
             }
             RepleyCommandToUser(user, msg);
 
-            try
-            {
-                InitDataSession(user);
-            }
-            catch
-            {
-                fs.Close();
-                throw;
-            }
+            InitDataSession(user, fs);
             SendFileByUserSession(user, fs);
 
             RepleyCommandToUser(user, "226 Transfer complete");
@@ -565,15 +549,7 @@ namespace 边缘网关lite版配置工具
                 msg = "150 Opeing ASCII mode data connection for upload";
             }
             RepleyCommandToUser(user, msg);
-            try
-            {
-                InitDataSession(user);
-            }
-            catch
-            {
-                fs.Close();
-                throw;
-            }
+            InitDataSession(user, fs);
             ReadFileByUserSession(user, fs);
             RepleyCommandToUser(user, "226 Transfer complete");
             if (ReceiveMes != null)
@@ -712,6 +688,22 @@ namespace 边缘网关lite版配置工具
                 dataclient.Connect(user.remoteEndPoint);
             }
             user.dataSession = new UserSeesion(dataclient);
+        }
+
+        /// <summary>
+        /// 初始化数据 Session，失败时关闭已打开的文件
+        /// </summary>
+        private void InitDataSession(User user, FileStream fs)
+        {
+            try
+            {
+                InitDataSession(user);
+            }
+            catch
+            {
+                fs.Close();
+                throw;
+            }
         }
 
         /// <summary>
