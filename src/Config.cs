@@ -84,7 +84,7 @@ namespace 边缘网关lite版配置工具
             }
 
         }
-        public static void loatConfig<T>(T obj, string name) where T : class
+        public static void loadConfig<T>(T obj, string name) where T : class
         {
             //获取该对象的类型的所有real属性集合对象
             foreach (var item in obj.GetType().GetProperties())

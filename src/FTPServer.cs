@@ -25,7 +25,7 @@ namespace 边缘网关lite版配置工具
         public TcpListener myTcpListener = null;
 
         public Thread listenThread;
-        public int prot;
+        public int port;
         /// <summary>
         /// 端口建立失败自动换端口的时候用到
         /// </summary>
@@ -40,9 +40,9 @@ namespace 边缘网关lite版配置工具
         public event ReceiveClientMes ReceiveMes;
         public delegate void ReceiveClientMes(string str, string state = "");
 
-        public FTPServer(int prot)
+        public FTPServer(int port)
         {
-            this.prot = prot;
+            this.port = port;
             updateFileDir = "D:";
             if (myTcpListener != null)
             {
@@ -59,7 +59,7 @@ namespace 边缘网关lite版配置工具
         }
         public FTPServer()
         {
-            prot = random.Next(20000, 50000);
+            port = random.Next(20000, 50000);
             updateFileDir = "D:";
             if (myTcpListener != null)
             {
@@ -82,14 +82,14 @@ namespace 边缘网关lite版配置工具
                 //用指定的端口初始化一个新的Tcp监听器
                 try
                 {
-                    myTcpListener = new TcpListener(IPAddress.Any, prot);
+                    myTcpListener = new TcpListener(IPAddress.Any, port);
                     myTcpListener.Start();
                     isCon = true;
                 }
                 catch (Exception)
                 {
                     isCon = false;
-                    prot = random.Next(20000, 50000);
+                    port = random.Next(20000, 50000);
                 }
                 if (isCon)
                 {
@@ -111,7 +111,7 @@ namespace 边缘网关lite版配置工具
                         ReceiveMes(newClient.Client.RemoteEndPoint.ToString(), "设备接入");
                     }
                     User newUser = new User();
-                    newUser.commandSession = new UserSeesion(newClient);
+                    newUser.commandSession = new UserSession(newClient);
                     newUser.workDir = updateFileDir;
                     //实例化user后，启动用户的线程
                     Thread userThread = new Thread(new ParameterizedThreadStart(UserProcessing));
@@ -135,7 +135,7 @@ namespace 边缘网关lite版配置工具
             string msg;
             //开始会话后，返回给Client一个提示链接的消息220
             msg = "220 FTP Server v1.0";
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
             while (true)
             {
                 string str = null;
@@ -252,7 +252,7 @@ namespace 边缘网关lite版配置工具
                                     default:
                                         {
                                             msg = "502 command is not implemented.";
-                                            RepleyCommandToUser(user, msg);
+                                            ReplyCommandToUser(user, msg);
                                             break;
                                         }
                                 }
@@ -266,14 +266,14 @@ namespace 边缘网关lite版配置工具
                     {
                         this.ReceiveMes(ee.Message);
                     }
-                    RepleyCommandToUser(user, "550 " + ee.Message);
+                    ReplyCommandToUser(user, "550 " + ee.Message);
                 }
             }
         }
 
         #region 处理客户端指令的相关方法
         //发送信息到客户端
-        private void RepleyCommandToUser(User user, string str)
+        private void ReplyCommandToUser(User user, string str)
         {
             try
             {
@@ -304,7 +304,7 @@ namespace 边缘网关lite版配置工具
             {
                 msg = "501 USER command syntax error.";
             }
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
         }
         /// <summary>
         /// /处理客户端Password指令
@@ -330,7 +330,7 @@ namespace 边缘网关lite版配置工具
             {
                 msg = "501 PASS command Syntax error.";
             }
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
             user.currentDir = "/";
         }
         /// <summary>
@@ -356,7 +356,7 @@ namespace 边缘网关lite版配置工具
             {
                 msg = "502 Directory changed unsuccessfully";
             }
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
 
         }
 
@@ -371,7 +371,7 @@ namespace 边缘网关lite版配置工具
             msg = "257 '" + user.currentDir + "' is the current directory";
 
 
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
 
 
         }
@@ -424,10 +424,10 @@ namespace 边缘网关lite版配置工具
             }
             bool tempIsBinary = user.isBinary;
             user.isBinary = false;
-            RepleyCommandToUser(user, "150 Opening ASCII data connection");
+            ReplyCommandToUser(user, "150 Opening ASCII data connection");
             InitDataSession(user);
             SendByUserSession(user, result);
-            RepleyCommandToUser(user, "226 Transfer complete");
+            ReplyCommandToUser(user, "226 Transfer complete");
             user.isBinary = tempIsBinary;
         }
 
@@ -453,7 +453,7 @@ namespace 边缘网关lite版配置工具
                     {
                         msg = "150 Opening ASCII mode data connection for download";
                     }
-                    RepleyCommandToUser(user, msg);
+                    ReplyCommandToUser(user, msg);
                     string[] filePathes = Directory.GetFiles(user.workDir + user.currentDir);
                     string result = string.Empty;
                     for (int i = 0; i < filePathes.Length; i++)
@@ -462,11 +462,11 @@ namespace 边缘网关lite版配置工具
                     }
                     InitDataSession(user);
                     SendByUserSession(user, result);
-                    RepleyCommandToUser(user, "226 Transfer complete");
+                    ReplyCommandToUser(user, "226 Transfer complete");
                 }
                 catch (Exception ee)
                 {
-                    RepleyCommandToUser(user, "451 " + ee.Message);
+                    ReplyCommandToUser(user, "451 " + ee.Message);
                 }
             }
             else
@@ -475,7 +475,7 @@ namespace 边缘网关lite版配置工具
                 string path = user.workDir + user.currentDir + filename;
                 if (!IsUnderWorkDir(user, path))
                 {
-                    RepleyCommandToUser(user, "550 File " + filename + " is not available.");
+                    ReplyCommandToUser(user, "550 File " + filename + " is not available.");
                     return;
                 }
                 FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
@@ -487,10 +487,10 @@ namespace 边缘网关lite版配置工具
                 {
                     msg = "150 Opening ASCII mode data connection for download";
                 }
-                RepleyCommandToUser(user, msg);
+                ReplyCommandToUser(user, msg);
                 InitDataSession(user, fs);
                 SendFileByUserSession(user, fs);
-                RepleyCommandToUser(user, "226 Transfer complete");
+                ReplyCommandToUser(user, "226 Transfer complete");
                 if (ReceiveMes != null)
                 {
                     ReceiveMes(filename, "发送完成");
@@ -511,7 +511,7 @@ namespace 边缘网关lite版配置工具
             string path = user.workDir + user.currentDir + filename;
             if (!IsUnderWorkDir(user, path))
             {
-                RepleyCommandToUser(user, "550 File " + filename + " is not available.");
+                ReplyCommandToUser(user, "550 File " + filename + " is not available.");
                 return;
             }
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
@@ -523,12 +523,12 @@ namespace 边缘网关lite版配置工具
             {
                 msg = "150 Opening ASCII mode data connection for download";
             }
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
 
             InitDataSession(user, fs);
             SendFileByUserSession(user, fs);
 
-            RepleyCommandToUser(user, "226 Transfer complete");
+            ReplyCommandToUser(user, "226 Transfer complete");
             if (ReceiveMes != null)
             {
                 ReceiveMes(filename, "发送完成");
@@ -548,10 +548,10 @@ namespace 边缘网关lite版配置工具
             {
                 msg = "150 Opeing ASCII mode data connection for upload";
             }
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
             InitDataSession(user, fs);
             ReadFileByUserSession(user, fs);
-            RepleyCommandToUser(user, "226 Transfer complete");
+            ReplyCommandToUser(user, "226 Transfer complete");
             if (ReceiveMes != null)
             {
                 ReceiveMes(updateFileName, "上传完成");
@@ -566,12 +566,12 @@ namespace 边缘网关lite版配置工具
             string path = user.workDir + user.currentDir + filename;
             if (!IsUnderWorkDir(user, path))
             {
-                RepleyCommandToUser(user, "550 File " + filename + " is not available.");
+                ReplyCommandToUser(user, "550 File " + filename + " is not available.");
                 return;
             }
             File.Delete(path);
             msg = "250 File " + filename + " has been deleted.";
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
         }
 
         private static bool IsUnderWorkDir(User user, string path)
@@ -634,7 +634,7 @@ namespace 边缘网关lite版配置工具
                 user.isPassive = true;
                 string tempMsg = LocalIP.ToString().Replace('.', ',');
                 msg = "227 Entering Passive Mode(" + tempMsg + "," + firstDigit.ToString() + "," + secondDigit.ToString() + ")";
-                RepleyCommandToUser(user, msg);
+                ReplyCommandToUser(user, msg);
                 break;
             }
         }
@@ -646,12 +646,12 @@ namespace 边缘网关lite版配置工具
         private void CommandPORT(User user, string portstring)
         {
             string msg = string.Empty;
-            string[] tempArraay = portstring.Split(',');
-            string ip = tempArraay[0] + "." + tempArraay[1] + "." + tempArraay[2] + "." + tempArraay[3];
-            int port = int.Parse(tempArraay[4]) << 8 | int.Parse(tempArraay[5]);
+            string[] fields = portstring.Split(',');
+            string ip = fields[0] + "." + fields[1] + "." + fields[2] + "." + fields[3];
+            int port = int.Parse(fields[4]) << 8 | int.Parse(fields[5]);
             user.remoteEndPoint = new IPEndPoint(IPAddress.Parse(ip), port);
             msg = "200 PORT command successful.";
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
         }
 
         private void CommandTYPE(User user, string param)
@@ -667,7 +667,7 @@ namespace 边缘网关lite版配置工具
                 user.isBinary = false;
                 msg = "200 Type set to A(ASCII)";
             }
-            RepleyCommandToUser(user, msg);
+            ReplyCommandToUser(user, msg);
         }
 
         /// <summary>
@@ -687,7 +687,7 @@ namespace 边缘网关lite版配置工具
                 dataclient = new TcpClient();
                 dataclient.Connect(user.remoteEndPoint);
             }
-            user.dataSession = new UserSeesion(dataclient);
+            user.dataSession = new UserSession(dataclient);
         }
 
         /// <summary>
@@ -850,9 +850,9 @@ namespace 边缘网关lite版配置工具
     class User
     {
         //控制连接的Session
-        public UserSeesion commandSession { set; get; }
+        public UserSession commandSession { set; get; }
         //数据链接Session
-        public UserSeesion dataSession { set; get; }
+        public UserSession dataSession { set; get; }
 
         //仅仅在PASV（被动模式）下使用
         public TcpListener dataListener { set; get; }
@@ -895,9 +895,9 @@ namespace 边缘网关lite版配置工具
 
 
     /// <summary>
-    /// UserSeesion 类定义用户的会话信息
+    /// UserSession 类定义用户的会话信息
     /// </summary>
-    public class UserSeesion
+    public class UserSession
     {
 
         private NetworkStream networkStream = null;
@@ -909,7 +909,7 @@ namespace 边缘网关lite版配置工具
         public readonly BinaryReader binaryReader;
         public readonly BinaryWriter binaryWriter;
 
-        public UserSeesion(TcpClient client)
+        public UserSession(TcpClient client)
         {
             this.tcpClient = client;
             this.networkStream = client.GetStream();

@@ -77,7 +77,7 @@ namespace 边缘网关lite版配置工具
         #endregion
 
         //后台线程循环，读取设备状态
-        private void refreash()
+        private void refresh()
         {
             while (true)
             {
@@ -317,7 +317,7 @@ namespace 边缘网关lite版配置工具
                         this.img_device.Source = new BitmapImage(new Uri("pack://application:,,,/img/device.png"));
                     }
                 }             
-                loadParasCheckPannel();//加载case栏
+                loadParasCheckPanel();//加载case栏
                 //获取设备的响应
                 bool res;
                 // The three reads run in order and stop at the first timeout. The device time is
@@ -654,7 +654,7 @@ namespace 边缘网关lite版配置工具
                                 for (int i = 0; i < 2; i++)
                                 {
                                     var tmp = JsonConvert.DeserializeObject<get_serial_rep>(res[i].ToString());
-                                    var tmp2 = VMget.seralParas[i];
+                                    var tmp2 = VMget.serialParas[i];
                                     TransReflection<get_serial_rep>(tmp, ref tmp2);
                                 }
                             }

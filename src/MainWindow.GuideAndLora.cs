@@ -391,10 +391,10 @@ namespace 边缘网关lite版配置工具
             await sendGetCMD<Protocol.get_serial_req>(true, 5);
             for (int i = 0; i < 2; i++)
             {
-                VMset.devSerial[i].baud_rate = VMget.seralParas[i].baud_rate;
-                VMset.devSerial[i].data_bit = VMget.seralParas[i].data_bit;
-                VMset.devSerial[i].check_bit = VMget.seralParas[i].check_bit;
-                VMset.devSerial[i].stop_bit = VMget.seralParas[i].stop_bit;
+                VMset.devSerial[i].baud_rate = VMget.serialParas[i].baud_rate;
+                VMset.devSerial[i].data_bit = VMget.serialParas[i].data_bit;
+                VMset.devSerial[i].check_bit = VMget.serialParas[i].check_bit;
+                VMset.devSerial[i].stop_bit = VMget.serialParas[i].stop_bit;
             }
         }
 

@@ -197,7 +197,7 @@ namespace 边缘网关lite版配置工具
             }
             // Binding validation errors on the CNC text boxes block the send, and only the first
             // error is shown.
-            foreach (TextBox tbx in controlFinder.findChileList<TextBox>(lv_cnc, ""))
+            foreach (TextBox tbx in controlFinder.findChildList<TextBox>(lv_cnc, ""))
             {
                 if (System.Windows.Controls.Validation.GetErrors(tbx).Count > 0)
                 {
@@ -310,7 +310,7 @@ namespace 边缘网关lite版配置工具
         private async void btn_SetIotHubParas_Click(object sender, RoutedEventArgs e)
         {
             if (VMget.scan == null || VMget.scan.localUDP == null) return;
-            foreach (TextBox tbx in controlFinder.findChileList<TextBox>(gd_setIotHubParas, ""))
+            foreach (TextBox tbx in controlFinder.findChildList<TextBox>(gd_setIotHubParas, ""))
             {
                 if (System.Windows.Controls.Validation.GetErrors(tbx).Count > 0)
                 {
@@ -389,7 +389,7 @@ namespace 边缘网关lite版配置工具
                     // The device pushes the log to this PC's local UDP address on the port of the
                     // log receiver.
                     req.server_ip = VMget.scan.localUDP.getIP.ToString();
-                    req.server_port = ftpAgentLog.prot;
+                    req.server_port = ftpAgentLog.port;
                     req.file_name = "controller.log";
 
                     await sendSetCMD<export_controller_log_req>(req, 5);
@@ -539,7 +539,7 @@ namespace 边缘网关lite版配置工具
             // The device fetches the upgrade files from this PC's local UDP address and the ftp
             // server port.
             VMset.localUp.server_ip = VMget.scan.localUDP.getIP.ToString();
-            VMset.localUp.server_port = ftp.prot;
+            VMset.localUp.server_port = ftp.port;
             this.vmMain.upSpeed = 0;
             this.vmMain.updateState = InnerStrings.InnerStringUpdateStartNote;
 
@@ -585,7 +585,7 @@ namespace 边缘网关lite版配置工具
         }
         #endregion
 
-        #region Dianostic
+        #region Diagnostic
 
 
         /// <summary>
@@ -657,7 +657,7 @@ namespace 边缘网关lite版配置工具
                             ss = sr.ReadToEnd().TrimStart().Split(new string[] { "\r\n" }, StringSplitOptions.None);
                         }
                        
-                        List<string> notFinded = new List<string>();
+                        List<string> notFound = new List<string>();
                         foreach (CheckBox item in wp_specs.Children)
                         {
                             if (item.IsChecked == true)
@@ -673,7 +673,7 @@ namespace 边缘网关lite版配置工具
                                 string s = ss.FirstOrDefault(a => a.IndexOf(paraName + "{") == 0 || a.IndexOf(paraName + "[") == 0);
                                 if (s == null)
                                 {
-                                    notFinded.Add(item.Content.ToString());
+                                    notFound.Add(item.Content.ToString());
                                     continue;
                                 }
                                 // Removes the name prefix and turns the entity-encoded line breaks
@@ -682,9 +682,9 @@ namespace 边缘网关lite版配置工具
                                 if (paraName == "devPortMap")       //端口映射和默认路由设置
                                 {
                                     // A devPortMap line carries two JSON documents joined by
-                                    // seperator: port mapping first, default route second. With
+                                    // separator: port mapping first, default route second. With
                                     // only one part, devRoute keeps its current value.
-                                    string[] sArray = json.Split(new string[] { seperator }, StringSplitOptions.None);
+                                    string[] sArray = json.Split(new string[] { separator }, StringSplitOptions.None);
                                     PropertyInfo prop = typeof(VMsetParas).GetProperty(paraName);
                                     if (prop == null)
                                     {
@@ -719,9 +719,9 @@ namespace 边缘网关lite版配置工具
                             }
                         }
                         // Missing items are listed by their checkbox text, joined with ";".
-                        if (notFinded.Count != 0)
+                        if (notFound.Count != 0)
                         {
-                            MessageBox.Show(InnerStrings.InnerStringConfigurationNoFinded + "\r\n" + String.Join(";", notFinded));
+                            MessageBox.Show(InnerStrings.InnerStringConfigurationNoFinded + "\r\n" + String.Join(";", notFound));
                         }
                         else
                         {
@@ -772,8 +772,8 @@ namespace 边缘网关lite版配置工具
                                 if (paraName == "devPortMap")       //端口映射和默认路由设置
                                 {
                                     // Writes devPortMap and devRoute on one line joined by
-                                    // seperator, the layout the import splits apart.
-                                    sw.WriteLine(paraName + JsonConvert.SerializeObject(pr.GetValue(VMset)).Replace("\r\n", "&#x000D;&#x000A;") + seperator + JsonConvert.SerializeObject(typeof(VMsetParas).GetProperty("devRoute").GetValue(VMset)).Replace("\r\n", "&#x000D;&#x000A;"));
+                                    // separator, the layout the import splits apart.
+                                    sw.WriteLine(paraName + JsonConvert.SerializeObject(pr.GetValue(VMset)).Replace("\r\n", "&#x000D;&#x000A;") + separator + JsonConvert.SerializeObject(typeof(VMsetParas).GetProperty("devRoute").GetValue(VMset)).Replace("\r\n", "&#x000D;&#x000A;"));
                                 }
                                 else
                                 {

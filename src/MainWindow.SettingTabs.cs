@@ -317,7 +317,7 @@ namespace 边缘网关lite版配置工具
 
             // Binding validation errors on the tab's text boxes are checked after the model
             // ranges, so a range message wins. Only the first error found is shown.
-            foreach (var textBox in findChileList<TextBox>(tbc_setModbusParas, ""))
+            foreach (var textBox in findChildList<TextBox>(tbc_setModbusParas, ""))
             {
                 if (System.Windows.Controls.Validation.GetErrors(textBox).Count > 0)
                 {
@@ -630,10 +630,10 @@ namespace 边缘网关lite版配置工具
             // least two entries, or the index throws.
             for (int i = 0; i < 2; i++)
             {
-                VMset.devSerial[i].baud_rate = VMget.seralParas[i].baud_rate;
-                VMset.devSerial[i].data_bit = VMget.seralParas[i].data_bit;
-                VMset.devSerial[i].check_bit = VMget.seralParas[i].check_bit;
-                VMset.devSerial[i].stop_bit = VMget.seralParas[i].stop_bit;
+                VMset.devSerial[i].baud_rate = VMget.serialParas[i].baud_rate;
+                VMset.devSerial[i].data_bit = VMget.serialParas[i].data_bit;
+                VMset.devSerial[i].check_bit = VMget.serialParas[i].check_bit;
+                VMset.devSerial[i].stop_bit = VMget.serialParas[i].stop_bit;
             }
         }
 

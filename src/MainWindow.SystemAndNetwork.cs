@@ -125,11 +125,11 @@ namespace 边缘网关lite版配置工具
 
                     export_config_req req = new export_config_req();
                     // The request points the device at this PC's local UDP address and
-                    // ftpConfig.prot. The local folder and name for the file are held in ftpConfig
+                    // ftpConfig.port. The local folder and name for the file are held in ftpConfig
                     // above.
                     req.file_path = "/";
                     req.server_ip = VMget.scan.localUDP.getIP.ToString();
-                    req.server_port = this.ftpConfig.prot;
+                    req.server_port = this.ftpConfig.port;
                     req.zip = "config.zip";
                     await sendSetCMD(req);
                 }
@@ -158,7 +158,7 @@ namespace 边缘网关lite版配置工具
                     import_config_rep req = new import_config_rep();
                     req.file_path = "/";
                     req.server_ip = VMget.scan.localUDP.getIP.ToString();
-                    req.server_port = this.ftpConfig.prot;
+                    req.server_port = this.ftpConfig.port;
                     req.zip = fi.Name;
                     await sendSetCMD(req);
                 }
@@ -246,10 +246,10 @@ namespace 边缘网关lite版配置工具
                 if (VMset.devTime.ntp_enable == 1)
                 {
                     //直接设置NTP 不能设置本地时间
-                    Protocol.Protocol1.set_dev_time_req nolyNTP = new Protocol.Protocol1.set_dev_time_req();
-                    nolyNTP.ntp_enable =1;
-                    nolyNTP.ntp_server = VMset.devTime.ntp_server;
-                    await sendSetCMD(nolyNTP);
+                    Protocol.Protocol1.set_dev_time_req onlyNTP = new Protocol.Protocol1.set_dev_time_req();
+                    onlyNTP.ntp_enable =1;
+                    onlyNTP.ntp_server = VMset.devTime.ntp_server;
+                    await sendSetCMD(onlyNTP);
                     await waitDelay(10);
                     await sendGetCMD<get_dev_time_req>(true);
                 }
@@ -279,7 +279,7 @@ namespace 边缘网关lite版配置工具
             if (item == null)
                 return;
 
-            List<TextBox> tbxs = controlFinder.findChileList<TextBox>(item, "tbx_NTPServerName");
+            List<TextBox> tbxs = controlFinder.findChildList<TextBox>(item, "tbx_NTPServerName");
             if (tbxs != null && tbxs.Count > 0)
             {
 
@@ -660,12 +660,12 @@ namespace 边缘网关lite版配置工具
                     try
                     {
                         DirectoryInfo TheFolder = new DirectoryInfo(foldPath);
-                        FileInfo[] filse = TheFolder.GetFiles();
+                        FileInfo[] files = TheFolder.GetFiles();
                         
                         // The folder must hold at least one file with the exact extension ".ovpn".
                         // The check is case-sensitive, so ".OVPN" does not count. Only the
                         // folder's top-level files are read.
-                        if (filse.All(a => a.Extension != ".ovpn"))
+                        if (files.All(a => a.Extension != ".ovpn"))
                         {
                             MessageBox.Show(InnerStrings.InnerStringConfigurationDirectoryError);
                             return;
@@ -676,7 +676,7 @@ namespace 边缘网关lite版配置工具
                         using (ZipFile newFile = ZipFile.Create(foldPath + "\\configuration.zip"))
                         {
                             newFile.BeginUpdate();
-                            foreach (var file in filse)
+                            foreach (var file in files)
                             {
                                 // Any file whose full path contains "configuration" is skipped,
                                 // including an existing configuration.zip in the folder.
@@ -734,9 +734,9 @@ namespace 边缘网关lite版配置工具
                 return;
             }
             // The address and port are filled at send time from the current local UDP endpoint and
-            // ftpCertificate.prot.
+            // ftpCertificate.port.
             VMset.devOpenVPNCertificate.server_ip = VMget.scan.localUDP.getIP.ToString();
-            VMset.devOpenVPNCertificate.server_port = ftpCertificate.prot;
+            VMset.devOpenVPNCertificate.server_port = ftpCertificate.port;
             await sendSetCMD(VMset.devOpenVPNCertificate);
         }
 

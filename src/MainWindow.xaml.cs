@@ -56,7 +56,7 @@ namespace 边缘网关lite版配置工具
 
         int upFileCount = 1;//上传文件总数
         int upSendStep = 0;//已发送步骤
-        string seperator = "W@#JHU*&(&*(^%";
+        string separator = "W@#JHU*&(&*(^%";
 
         int currentpage = -1;
         bool showGuide = false;
@@ -201,7 +201,7 @@ namespace 边缘网关lite版配置工具
             {
                 dtu.refresh();
             }
-            foreach (get_serial_rep ser in VMget.seralParas)
+            foreach (get_serial_rep ser in VMget.serialParas)
             {
                 ser.refresh();
             }
@@ -218,12 +218,12 @@ namespace 边缘网关lite版配置工具
 
         void LoadLanguagePlug()
         {
-            string langApth = AppDomain.CurrentDomain.BaseDirectory + "\\Langs\\";
-            if (!Directory.Exists(langApth))
+            string langPath = AppDomain.CurrentDomain.BaseDirectory + "\\Langs\\";
+            if (!Directory.Exists(langPath))
             {
                 return;
             }
-            DirectoryInfo theFolder = new DirectoryInfo(langApth);
+            DirectoryInfo theFolder = new DirectoryInfo(langPath);
             FileInfo[] langFile = theFolder.GetFiles();
             if (langFile.Length == 0)
             {
@@ -352,7 +352,7 @@ namespace 边缘网关lite版配置工具
 
         private void LoadParas()
         {
-            Config.loatConfig(languagefile, "LangFile");
+            Config.loadConfig(languagefile, "LangFile");
             string boolString = Config.ReadSetting("AutoCheckUpdate");
             bool tmpBool;
             // A missing or unparsable setting leaves autoCheckUpdate at its default.
@@ -388,7 +388,7 @@ namespace 边缘网关lite版配置工具
 
             dp_signal.DataContext = VMget.devMobile;
             // The Children[n] casts below depend on the grid's child order in XAML. A reordered or
-            // non-Grid child makes the cast null and throws. Both ethParas and seralParas/dtuParas
+            // non-Grid child makes the cast null and throws. Both ethParas and serialParas/dtuParas
             // need at least two entries.
             dp_wifiSignal.DataContext = VMget.devWifi;
 
@@ -406,8 +406,8 @@ namespace 边缘网关lite版配置工具
             gd_MQTTParas.DataContext = VMget.devMQTT;
             gd_MQTTinLoraParas.DataContext = VMget.devMQTT;
             gd_LoraParas.DataContext = VMget.devLora;
-            (gd_seralParas.Children[1] as Grid).DataContext = VMget.seralParas[0];
-            (gd_seralParas.Children[3] as Grid).DataContext = VMget.seralParas[1];
+            (gd_seralParas.Children[1] as Grid).DataContext = VMget.serialParas[0];
+            (gd_seralParas.Children[3] as Grid).DataContext = VMget.serialParas[1];
 
             (gd_dtuParas.Children[1] as Grid).DataContext = VMget.dtuParas[0];
             (gd_dtuParas.Children[3] as Grid).DataContext = VMget.dtuParas[1];
@@ -460,12 +460,12 @@ namespace 边缘网关lite版配置工具
             ftpAgentLog = new FTPServer();
             ftpAgentLog.ReceiveMes += FtpAgentLog_ReceiveMes;
             //状态刷新线程
-            Thread threadRefreash = new Thread(refreash);
+            Thread threadRefresh = new Thread(refresh);
             // Background, so this loop does not keep the process alive after the window closes.
-            threadRefreash.IsBackground = true;
-            threadRefreash.Start();
+            threadRefresh.IsBackground = true;
+            threadRefresh.Start();
 
-            loadParasCheckPannel();
+            loadParasCheckPanel();
 
             if (vmMain.autoCheckUpdate)
             {
@@ -521,7 +521,7 @@ namespace 边缘网关lite版配置工具
         /// <summary>
         /// 加载左侧panel菜单，用于隐藏和展现
         /// </summary>
-        private void loadParasCheckPannel()
+        private void loadParasCheckPanel()
         {
             Style tmpStyle = (Style)this.FindResource("CheckBoxStyle3");
             foreach (TabItem tbItem in tbc.Items)

@@ -107,11 +107,11 @@ namespace 边缘网关lite版配置工具
                     byte[] buffer = new byte[1024 * 1024];
                     int num = udpBroadCast.ReceiveFrom(buffer, ref ep);
 
-                    byte[] reciveBuffer = new byte[num];
-                    Array.Copy(buffer, reciveBuffer, num);
+                    byte[] receiveBuffer = new byte[num];
+                    Array.Copy(buffer, receiveBuffer, num);
                     if (num > 0)
                     {
-                        string tmp = Encoding.UTF8.GetString(reciveBuffer);
+                        string tmp = Encoding.UTF8.GetString(receiveBuffer);
                         try
                         {
                             // Only the latest reply is kept here, and the package commands poll
@@ -179,9 +179,9 @@ namespace 边缘网关lite版配置工具
             sending = true;
             // Broadcast to port 1025; replies arrive on the receive thread. Holding the flag 1 s
             // keeps other commands from starting while scan replies come in.
-            IPEndPoint iep1 = new IPEndPoint(IPAddress.Broadcast, 1025);
+            IPEndPoint iep = new IPEndPoint(IPAddress.Broadcast, 1025);
             string cmd = getCmdPackage.getCmd<scan_dev_req>("00", "123456");
-            sendMessage(iep1, cmd);
+            sendMessage(iep, cmd);
             await Task.Delay(1000);
             sending = false;
         }
@@ -193,13 +193,13 @@ namespace 边缘网关lite版配置工具
             sending = true;
             string cmd = getCmdPackage.getCmd<scan_dev_req>("00", "123456");
             IPAddress tmpipaddress = null;
-            IPEndPoint iep1;
+            IPEndPoint iep;
             for (int i = 0; i < 256; i++)
             {
                 if (IPAddress.TryParse(ipBefore + "." + i.ToString(), out tmpipaddress) == false)
                     continue;
-                iep1 = new IPEndPoint(tmpipaddress, 1025);
-                sendMessage(iep1, cmd);
+                iep = new IPEndPoint(tmpipaddress, 1025);
+                sendMessage(iep, cmd);
             }
             await Task.Delay(2000);
             sending = false;

@@ -10,7 +10,7 @@ namespace 边缘网关lite版配置工具.UC
     public partial class UCRadioGroup : UserControl
     {
         public static readonly DependencyProperty MySelectIndexProperty =
-        DependencyProperty.Register("MySelectIndex", typeof(int), typeof(UCRadioGroup), new PropertyMetadata(0, new PropertyChangedCallback(MySelectIndexChangeedCallback)));
+        DependencyProperty.Register("MySelectIndex", typeof(int), typeof(UCRadioGroup), new PropertyMetadata(0, new PropertyChangedCallback(MySelectIndexChangedCallback)));
 
         public UCRadioGroup()
         {
@@ -33,7 +33,7 @@ namespace 边缘网关lite版配置工具.UC
         /// Checks the button at MySelectIndex and clears all the others. An index of -1 or past the
         /// end clears every button.
         /// </summary>
-        private static void MySelectIndexChangeedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void MySelectIndexChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
              var ctrl=(d as UCRadioGroup);
              for (int i = 0; i < ctrl.sp.Children.Count; i++)

@@ -26,7 +26,7 @@ namespace 边缘网关lite版配置工具.UC
        DependencyProperty.Register("dateTimeStr", typeof(string),
      typeof(UCTimeSelector), new FrameworkPropertyMetadata("",
      FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
- new PropertyChangedCallback(OnMyStringPropertyChange)));
+ new PropertyChangedCallback(OnDateTimeStrPropertyChange)));
         public string dateTimeStr
         {
 
@@ -51,16 +51,16 @@ namespace 边缘网关lite版配置工具.UC
 
             }
         }
-        private static void OnMyStringPropertyChange(DependencyObject sender, DependencyPropertyChangedEventArgs args)
+        private static void OnDateTimeStrPropertyChange(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             if (args.NewValue == null)
             {
                 return;
             }
-            UCTimeSelector sampleObject = (UCTimeSelector)sender;
+            UCTimeSelector selector = (UCTimeSelector)sender;
            
             // Routes through the CLR setter so that a bound string is split into devTime's fields.
-            sampleObject.dateTimeStr = args.NewValue.ToString();
+            selector.dateTimeStr = args.NewValue.ToString();
         }
         public set_dev_time devTime = new set_dev_time();
         public UCTimeSelector()

@@ -149,7 +149,7 @@ namespace 边缘网关lite版配置工具.VM
         }
     }
     /// <summary>
-    /// Holds the values read back from the device, all as fields. ethParas, seralParas and dtuParas
+    /// Holds the values read back from the device, all as fields. ethParas, serialParas and dtuParas
     /// start with two blank entries, matching the two ports seeded in VMsetParas. spiderParas and
     /// devModbus start empty.
     /// </summary>
@@ -165,7 +165,7 @@ namespace 边缘网关lite版配置工具.VM
         public get_gps_rep devGPS = new get_gps_rep();
         public get_mqtt_rep devMQTT = new get_mqtt_rep();
         public ObservableCollection<get_spider_rep> spiderParas;
-        public ObservableCollection<get_serial_rep> seralParas;
+        public ObservableCollection<get_serial_rep> serialParas;
         public ObservableCollection<get_dtu_rep> dtuParas;
         public get_wifi_net_rep devWifi = new get_wifi_net_rep();
         public get_remote_upgrade_rep devRemoteUp = new get_remote_upgrade_rep();
@@ -185,9 +185,9 @@ namespace 边缘网关lite版配置工具.VM
             ethParas.Add(new get_eth_net_rep());
             ethParas.Add(new get_eth_net_rep());
             spiderParas = new ObservableCollection<get_spider_rep>();
-            seralParas = new ObservableCollection<get_serial_rep>();
-            seralParas.Add(new get_serial_rep());
-            seralParas.Add(new get_serial_rep());
+            serialParas = new ObservableCollection<get_serial_rep>();
+            serialParas.Add(new get_serial_rep());
+            serialParas.Add(new get_serial_rep());
             dtuParas = new ObservableCollection<get_dtu_rep>();
             dtuParas.Add(new get_dtu_rep());
             dtuParas.Add(new get_dtu_rep());

@@ -9,7 +9,7 @@ namespace 边缘网关lite版配置工具.Validation
     /// or '/', with no "//". For example, "data/log" and "a/" pass, while "/data" and "a//b" fail.
     /// Null and "" pass.
     /// </summary>
-    public class LinuxPathValidationRule1 : ValidationRule
+    public class LinuxRelativePathValidationRule : ValidationRule
     {
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
         {

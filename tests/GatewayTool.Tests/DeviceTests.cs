@@ -126,7 +126,7 @@ namespace GatewayTool.Tests
             ftp.ReceiveMes += (str, state) => states.Enqueue(state);
             ftp.updateFileDir = dir;
             ftp.deviceIP = dev.deviceIP;
-            local_upgrade_req req = new local_upgrade_req { server_ip = "127.0.0.1", server_port = ftp.prot, file_path = "/", csv = "upgrade.csv" };
+            local_upgrade_req req = new local_upgrade_req { server_ip = "127.0.0.1", server_port = ftp.port, file_path = "/", csv = "upgrade.csv" };
 
             Assert.True(await fx.Udp.packageSetCMD(dev, req, 5));
 
@@ -159,7 +159,7 @@ namespace GatewayTool.Tests
             ftp.updateFileDir = dir;
             ftp.deviceIP = dev.deviceIP;
             ftp.updateFileName = "GW2026000001_V2.1.0_configuration.zip";
-            export_config_req req = new export_config_req { server_ip = "127.0.0.1", server_port = ftp.prot, file_path = "/", zip = "config.zip" };
+            export_config_req req = new export_config_req { server_ip = "127.0.0.1", server_port = ftp.port, file_path = "/", zip = "config.zip" };
 
             Assert.True(await fx.Udp.packageSetCMD(dev, req, 5));
 

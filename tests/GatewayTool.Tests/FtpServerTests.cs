@@ -27,7 +27,7 @@ namespace GatewayTool.Tests
             {
                 try
                 {
-                    using (new TcpClient("127.0.0.1", ftp.prot))
+                    using (new TcpClient("127.0.0.1", ftp.port))
                         return true;
                 }
                 catch (SocketException)
@@ -99,13 +99,13 @@ namespace GatewayTool.Tests
         [Fact]
         public void OnlyTheChosenDeviceLogsIn()
         {
-            using (Client other = new Client(ftp.prot, "127.0.0.2"))
+            using (Client other = new Client(ftp.port, "127.0.0.2"))
             {
                 Assert.StartsWith("331", other.Send("USER gateway"));
                 Assert.StartsWith("530", other.Send("PASS gateway"));
                 Assert.StartsWith("501", other.Send("RETR upgrade.csv"));
             }
-            using (Client device = new Client(ftp.prot))
+            using (Client device = new Client(ftp.port))
             {
                 device.Login();
             }
@@ -114,7 +114,7 @@ namespace GatewayTool.Tests
         [Fact]
         public void AFailedCommandIsAnswered()
         {
-            using (Client device = new Client(ftp.prot))
+            using (Client device = new Client(ftp.port))
             {
                 device.Login();
                 Assert.StartsWith("550", device.Send("RETR missing.bin"));
@@ -127,7 +127,7 @@ namespace GatewayTool.Tests
         {
             File.WriteAllText(Path.Combine(dir, "a.bin"), "content of a");
             File.WriteAllText(Path.Combine(dir, "b.bin"), "content of b");
-            using (Client device = new Client(ftp.prot))
+            using (Client device = new Client(ftp.port))
             {
                 device.Login();
                 string names = device.Passive("NLST");
@@ -141,7 +141,7 @@ namespace GatewayTool.Tests
         {
             Directory.CreateDirectory(Path.Combine(dir, "sub", "inner"));
             File.WriteAllText(Path.Combine(dir, "sub", "inner", "deep.txt"), "deep");
-            using (Client device = new Client(ftp.prot))
+            using (Client device = new Client(ftp.port))
             {
                 device.Login();
                 Assert.StartsWith("250", device.Send("CWD sub"));

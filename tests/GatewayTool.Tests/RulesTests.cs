@@ -118,7 +118,7 @@ namespace GatewayTool.Tests
         {
             Config.saveConfig(new LangFile { name = "English", path = "/langs/English.xaml" }, "LangFile");
             LangFile loaded = new LangFile();
-            Config.loatConfig(loaded, "LangFile");
+            Config.loadConfig(loaded, "LangFile");
             Assert.Equal("English", loaded.name);
             Assert.Equal("/langs/English.xaml", loaded.path);
 

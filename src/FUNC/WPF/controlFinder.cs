@@ -25,7 +25,7 @@ namespace 边缘网关lite版配置工具.FUNC
         /// <summary>
         /// Every visual descendant of type T named name; every one of type T where name is "".
         /// </summary>
-        public static List<T> findChileList<T>(DependencyObject parent, string name) where T : FrameworkElement
+        public static List<T> findChildList<T>(DependencyObject parent, string name) where T : FrameworkElement
         {
             List<T> list = new List<T>();
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
@@ -35,7 +35,7 @@ namespace 边缘网关lite版配置工具.FUNC
                 {
                     list.Add(t);
                 }
-                list.AddRange(findChileList<T>(child, name));
+                list.AddRange(findChildList<T>(child, name));
             }
             return list;
         }
@@ -45,7 +45,7 @@ namespace 边缘网关lite版配置工具.FUNC
         /// </summary>
         public static T FindChild<T>(DependencyObject parent, string name) where T : FrameworkElement
         {
-            List<T> list = findChileList<T>(parent, name);
+            List<T> list = findChildList<T>(parent, name);
             return list.Count > 0 ? list[0] : null;
         }
     }
