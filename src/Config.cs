@@ -36,8 +36,7 @@ namespace 边缘网关lite版配置工具
             try
             {
                 var appSettings = ConfigurationManager.AppSettings;
-                string result = appSettings[key] ?? "";
-                return result;
+                return appSettings[key] ?? "";
             }
             catch (ConfigurationErrorsException)
             {
@@ -92,8 +91,6 @@ namespace 边缘网关lite版配置工具
                 string str = ReadSetting(name + "_" + item.Name);
                 try
                 {
-                    //获取该real属性的类型对象  
-                    System.Type type = item.GetType();
                     //设置该real属性的值
                     item.SetValue(obj, Convert.ChangeType(str, item.PropertyType), null);
 

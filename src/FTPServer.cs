@@ -132,9 +132,8 @@ namespace 边缘网关lite版配置工具
         private void UserProcessing(object obj)
         {
             User user = (User)obj;
-            string msg;
             //开始会话后，返回给Client一个提示链接的消息220
-            msg = "220 FTP Server v1.0";
+            string msg = "220 FTP Server v1.0";
             ReplyCommandToUser(user, msg);
             while (true)
             {
@@ -366,9 +365,7 @@ namespace 边缘网关lite版配置工具
         /// <param name="user"></param>
         private void CommandPWD(User user)
         {
-            string msg = string.Empty;
-
-            msg = "257 '" + user.currentDir + "' is the current directory";
+            string msg = "257 '" + user.currentDir + "' is the current directory";
 
 
             ReplyCommandToUser(user, msg);

@@ -609,7 +609,7 @@ namespace 边缘网关lite版配置工具
                                 this.Dispatcher.Invoke(new Action(() => {
                                     var res = (JArray)answer.data;
                                     VMget.devModbus.Clear();
-                                    for (int i = 0; i < ((JArray)res).Count; i++)
+                                    for (int i = 0; i < res.Count; i++)
                                     {
                                         var tmp = JsonConvert.DeserializeObject<get_modbus_rep>(res[i].ToString());
                                         VMget.devModbus.Add(tmp);
@@ -641,7 +641,7 @@ namespace 边缘网关lite版配置工具
                                 this.Dispatcher.Invoke(new Action(() => {
                                     VMget.spiderParas.Clear();
                                     var res = (JArray)answer.data;
-                                    for (int i = 0; i < ((JArray)res).Count; i++)
+                                    for (int i = 0; i < res.Count; i++)
                                     {
                                         var tmp = JsonConvert.DeserializeObject<get_spider_rep>(res[i].ToString());
                                         VMget.spiderParas.Add(tmp);
@@ -745,9 +745,8 @@ namespace 边缘网关lite版配置工具
                                 if (regex.Count > 0)
                                 {
                                     List<wifiNameAndSignal> wifis = new List<wifiNameAndSignal>();
-                                    foreach (var tmp1 in regex)
+                                    foreach (Match item in regex)
                                     {
-                                        var item = (Match)tmp1;
                                         var tmp2 = Regex.Match(item.Value, @"(?<=ESSID:"").+(?="")");
                                         // A repeated network name keeps only its first match, and
                                         // later entries with the same ESSID are ignored.

@@ -222,7 +222,7 @@ namespace 边缘网关lite版配置工具
             VMset.devCNC.enable = VMget.devCNC.enable;
             VMset.devCNC.server_ip = VMget.devCNC.server_ip;
             VMset.devCNC.server_port = VMget.devCNC.server_port;
-            VMset.devCNC.heart = VMget.devCNC.heart; ;
+            VMset.devCNC.heart = VMget.devCNC.heart;
             VMset.devCNC.verification = VMget.devCNC.verification;
             // Null strings from the device become "" so the bound text boxes and later checks see
             // an empty value.
@@ -341,7 +341,7 @@ namespace 边缘网关lite版配置工具
         {
             if (VMget.scan == null || VMget.scan.localUDP == null) return;
             await sendGetCMD<get_agent_req>(true, 10);
-            VMset.devIotHub.enable = VMget.devIotHub.enable; ;
+            VMset.devIotHub.enable = VMget.devIotHub.enable;
             VMset.devIotHub.server_ip = VMget.devIotHub.server_ip;
             VMset.devIotHub.server_port = VMget.devIotHub.server_port;
             VMset.devIotHub.dev_name = VMget.devIotHub.dev_name ?? "";
@@ -472,8 +472,7 @@ namespace 边缘网关lite版配置工具
             {
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string FilePath = dialog.FileName;//返回文件的完整路径     
-                    loadUpdateFile(FilePath);
+                    loadUpdateFile(dialog.FileName);//返回文件的完整路径
                 }
             }
 
@@ -512,7 +511,7 @@ namespace 边缘网关lite版配置工具
                 img.Source = GetIconFunc.GetIcon(path);
                 gd_updateFile.Visibility = Visibility.Visible;
             }
-            catch (Exception e) { Console.Write(e.ToString()); };
+            catch (Exception e) { Console.Write(e.ToString()); }
         }
 
         ///// <summary>
@@ -856,13 +855,13 @@ namespace 边缘网关lite版配置工具
             {
                 DependencyObject depObj = VisualTreeHelper.GetChild(obj, i);
 
-                if (depObj != null && depObj is Button)
+                if (depObj is Button button)
                 {
-                    if ((depObj as Button).Content.Equals(content)) return (Button)depObj;
+                    if (button.Content.Equals(content)) return button;
                 }
 
-                DependencyObject o = findButton(depObj, content);
-                if (o != null) return (Button)o;
+                Button o = findButton(depObj, content);
+                if (o != null) return o;
             }
             return null;
         }

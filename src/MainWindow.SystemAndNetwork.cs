@@ -592,8 +592,8 @@ namespace 边缘网关lite版配置工具
             VMset.devGPRS.user_name = VMget.devMobile.user_name ?? "";
             VMset.devGPRS.password = VMget.devMobile.password ?? "";
             // These flags go back to the same check boxes the set handler reads them from.
-            ckb_saLock.IsChecked = VMget.devMobile.lock_sa == 1 ? true : false;
-            ckb_IPv6.IsChecked = VMget.devMobile.is_ipv6 == 1 ? true : false;
+            ckb_saLock.IsChecked = VMget.devMobile.lock_sa == 1;
+            ckb_IPv6.IsChecked = VMget.devMobile.is_ipv6 == 1;
             VMset.devGPRS.net_enable = VMget.devMobile.net_enable;
             VMset.devGPRS.ping_enable = VMget.devMobile.ping_enable;
             VMset.devGPRS.ping_address = VMget.devMobile.ping_address ?? "";

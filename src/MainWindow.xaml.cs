@@ -573,13 +573,12 @@ namespace 边缘网关lite版配置工具
         /// </summary>
         private async Task<bool> sendSetCMD<T>(T cmd, int delay=5) where T:class
         {
-            bool suc = false;
             // Touches gd_Loading before and after the await, so this must be called on the UI
             // thread. The await resumes there.
             gd_Loading.Visibility = Visibility.Visible;
             // The send runs off the UI thread so the window stays responsive while waiting for the
             // reply.
-            suc = await Task.Run(async () => {
+            bool suc = await Task.Run(async () => {
                 // With no scanned device or socket this returns false, and the user sees the
                 // timeout message rather than a separate error.
                 if (VMget.scan == null || VMget.scan.localUDP==null)
@@ -604,9 +603,8 @@ namespace 边缘网关lite版配置工具
         /// </summary>
         private async Task<bool> sendSetCMD<T>(T[] cmd, int delay = 5) where T : class
         {
-            bool suc = false;
             gd_Loading.Visibility = Visibility.Visible;
-            suc = await Task.Run(async () => {
+            bool suc = await Task.Run(async () => {
                 if (VMget.scan == null || VMget.scan.localUDP == null)
                 {
                     return false;

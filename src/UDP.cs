@@ -153,7 +153,7 @@ namespace 边缘网关lite版配置工具
         /// </summary>
         private Task<bool> waitSending()
         {
-            Task<bool> task = Task.Run(() =>
+            return Task.Run(() =>
              {
                  for (int i = 0; i < 100; i++)
                  {
@@ -169,7 +169,6 @@ namespace 边缘网关lite版配置工具
                  }
                  return true;
              });
-            return task;
         }
 
         public async Task sendScan()

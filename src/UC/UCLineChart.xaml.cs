@@ -9,16 +9,16 @@ namespace 边缘网关lite版配置工具.UC
     public partial class UCLineChart : UserControl
     {
         public static readonly DependencyProperty PlateSizeProperty =
-          DependencyProperty.Register("PlateSize", typeof(double), typeof(UCLineChart), new PropertyMetadata((double)0));
+          DependencyProperty.Register("PlateSize", typeof(double), typeof(UCLineChart), new PropertyMetadata(0.0));
 
         public static readonly DependencyProperty PlateWidthProperty =
-          DependencyProperty.Register("PlateWidth", typeof(double), typeof(UCLineChart), new PropertyMetadata((double)0));
+          DependencyProperty.Register("PlateWidth", typeof(double), typeof(UCLineChart), new PropertyMetadata(0.0));
 
         public static readonly DependencyProperty PlateCornerRadiusProperty =
-        DependencyProperty.Register("PlateCornerRadius", typeof(double), typeof(UCLineChart), new PropertyMetadata((double)0));
+        DependencyProperty.Register("PlateCornerRadius", typeof(double), typeof(UCLineChart), new PropertyMetadata(0.0));
 
         public static readonly DependencyProperty ValueProperty =
-        DependencyProperty.Register("Value", typeof(double), typeof(UCLineChart), new PropertyMetadata((double)0, new PropertyChangedCallback(OnPropertyChanged)));
+        DependencyProperty.Register("Value", typeof(double), typeof(UCLineChart), new PropertyMetadata(0.0, new PropertyChangedCallback(OnPropertyChanged)));
 
         public double PlateSize
         {
@@ -70,7 +70,7 @@ namespace 边缘网关lite版配置工具.UC
         /// </summary>
         private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((d as UCLineChart)).Refresh();
+            (d as UCLineChart).Refresh();
         }
 
         public UCLineChart()
