@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Reflection;
-using System.Xaml;
 
 namespace 边缘网关lite版配置工具
 {

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows;
-using System.Windows.Markup;
 
 
 //此类是 ftp 服务端类

@@ -1,17 +1,9 @@
 /*
  * WPF cannot load on these machines, so the tests compile the tool's WPF-free sources with this
- * file in its place: the namespaces their usings name but never use, and the one
- * MessageBox.Show(string) that FTPServer.cs calls, written to the console here.
+ * file in its place: the one MessageBox.Show(string) that FTPServer.cs calls, written to the
+ * console here.
  */
 using System;
-
-namespace System.Xaml
-{
-}
-
-namespace System.Windows.Markup
-{
-}
 
 namespace System.Windows
 {
