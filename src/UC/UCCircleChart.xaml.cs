@@ -8,7 +8,7 @@ using System.Windows.Shapes;
 namespace 边缘网关lite版配置工具.UC
 {
     /// <summary>
-    /// M_CircleChart.xaml 的交互逻辑
+    /// UCCircleChart.xaml 的交互逻辑
     /// </summary>
     public partial class UCCircleChart : UserControl
     {
