@@ -644,8 +644,8 @@ namespace 边缘网关lite版配置工具
             string msg = string.Empty;
             string[] fields = portstring.Split(',');
             string ip = fields[0] + "." + fields[1] + "." + fields[2] + "." + fields[3];
-            int port = int.Parse(fields[4]) << 8 | int.Parse(fields[5]);
-            user.remoteEndPoint = new IPEndPoint(IPAddress.Parse(ip), port);
+            int dataPort = int.Parse(fields[4]) << 8 | int.Parse(fields[5]);
+            user.remoteEndPoint = new IPEndPoint(IPAddress.Parse(ip), dataPort);
             msg = "200 PORT command successful.";
             ReplyCommandToUser(user, msg);
         }
