@@ -84,16 +84,18 @@ namespace GatewayTool.Tests
         {
             using (UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
-                // A peer that answers every command with a reply to another one.
-                _ = Task.Run(async () =>
+                // A peer that answers every command with a reply to another one,
+                // from a thread of its own as a device would, not from the tool's thread pool.
+                _ = Task.Factory.StartNew(() =>
                 {
                     byte[] reply = Encoding.UTF8.GetBytes("{\"protocol\":\"get_dev_time_rep\",\"code\":0,\"data\":{}}");
                     while (true)
                     {
-                        UdpReceiveResult got = await peer.ReceiveAsync();
-                        await peer.SendAsync(reply, reply.Length, got.RemoteEndPoint);
+                        IPEndPoint from = null;
+                        peer.Receive(ref from);
+                        peer.Send(reply, reply.Length, from);
                     }
-                });
+                }, TaskCreationOptions.LongRunning);
                 scan_dev_rep dev = new scan_dev_rep { sn = "00", endPoint = peer.Client.LocalEndPoint };
 
                 Assert.False(await fx.Udp.packageGetCMD<get_sys_state_req>(dev, 1));
